@@ -11,7 +11,7 @@ namespace Win32API
 
         #region 模块dll
         [DllImport("user32.dll")]
-        public static extern bool IsWindowVisible(int hwnd);
+        public static extern bool IsWindowVisible(IntPtr hwnd);
         [DllImport("user32.dll")]
         public static extern int GetClassName(IntPtr hwnd,[MarshalAs(UnmanagedType.LPStr)] StringBuilder buf, int nMaxCount);
         [DllImport("user32.dll")]
@@ -579,7 +579,7 @@ namespace Win32API
         [DllImport("user32")]
         public static extern int EnumWindows(CallBack x, int y);
         [DllImport("user32.dll")]
-        public static extern int EnumChildWindows(int hWndParent, CallBack lpfn, int lParam);
+        public static extern int EnumChildWindows(IntPtr hWndParent, CallBack lpfn, int lParam);
         #endregion
 
 
@@ -605,5 +605,37 @@ namespace Win32API
         #endregion
 
 
+    }
+
+    /// <summary>
+    /// Called once for each window that EnumWindows or EnumChildWindows visits; returning false
+    /// ends the enumeration.
+    /// </summary>
+    public delegate bool CallBack(IntPtr hwnd, IntPtr lParam);
+
+    [StructLayout(LayoutKind.Sequential)]
+    public struct RECT
+    {
+        public int left;
+        public int top;
+        public int right;
+        public int bottom;
+
+        public int Width()
+        {
+            return right - left;
+        }
+
+        public int Height()
+        {
+            return bottom - top;
+        }
+    }
+
+    [StructLayout(LayoutKind.Sequential)]
+    public struct POINT
+    {
+        public int x;
+        public int y;
     }
 }

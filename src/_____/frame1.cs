@@ -78,10 +78,10 @@ namespace 弹窗防火墙
 		{
 			InitializeComponent();
 
-			// Reading Handle creates this form's window here. Hook notifications arrive as
-			// messages to it and are forwarded by WndProc, so the hooks must be built before any
-			// event is attached or started.
-			_GlobalHooks = new GlobalHooks(Handle);
+			// The hooks post to this form's window, whichever it is when Windows Forms recreates
+			// it. Hook notifications arrive as messages to it and are forwarded by WndProc, so the
+			// hooks must be built before any event is attached or started.
+			_GlobalHooks = new GlobalHooks(this);
 
 			_GlobalHooks.CBT.Activate += new GlobalHooks.WindowEventHandler(_GlobalHooks_CbtActivate);
 			_GlobalHooks.CBT.CreateWindow += new GlobalHooks.WindowEventHandler(_GlobalHooks_CbtCreateWindow);
@@ -930,8 +930,8 @@ namespace 弹窗防火墙
 
                             //获得进程ID，并判断窗口是否成功获得进程ID
                             uint temp = Win32.GetWindowThreadProcessId(Handle, ref pid);
-                            // Processes are killed only when these two values agree.
-                            if (pid == temp)
+                            // A process id of 0 means none was found for this window.
+                            if (pid != 0)
                             {
                                 //通过获得的进程ID获得一个进程对象
                                 hProcess = Win32.OpenProcess(Win32.PROCESS_ALL_ACCESS, 0, pid);
@@ -959,8 +959,8 @@ namespace 弹窗防火墙
                                 if (Win32.WindowFromPoint(new Point(rct.Width() - 10, 10)).ToString() == Handle.ToString())
                                 {
                                     Win32.SetCursorPos(rct.Width() - 10, 10);
-                                    Win32.mouse_event(MouseEventFlag.LeftDown, 0, 0, 0, IntPtr.Zero);
-                                    Win32.mouse_event(MouseEventFlag.LeftUp, 0, 0, 0, IntPtr.Zero);
+                                    Win32.mouse_event(Win32.MouseEventFlag.LeftDown, 0, 0, 0, IntPtr.Zero);
+                                    Win32.mouse_event(Win32.MouseEventFlag.LeftUp, 0, 0, 0, IntPtr.Zero);
 
                                     // Puts the cursor back where the user had it before the
                                     // simulated click.
@@ -1191,19 +1191,19 @@ namespace 弹窗防火墙
                     //处理方式
                     XmlElement isSendWMClose = xml.CreateElement("isSendWMClose");
                     ConfigNode.AppendChild(isSendWMClose);
-                    // Settings are stored by item position. These indices must match the order of
-                    // the designer's list and the indices used in loadConfigXML.
+                    // Settings are stored by item position: 0 发送关闭消息, 1 模拟鼠标点击, 2 野蛮杀死进程,
+                    // the order of the designer's list; loadConfigXML uses the same indices.
                     XmlNode isSendWMCloseContent = xml.CreateTextNode(this.checkedListBox1.GetItemChecked(0).ToString());
                     isSendWMClose.AppendChild(isSendWMCloseContent);
 
                     XmlElement isKillProcess = xml.CreateElement("isKillProcess");
                     ConfigNode.AppendChild(isKillProcess);
-                    XmlNode isKillProcessContent = xml.CreateTextNode(this.checkedListBox1.GetItemChecked(1).ToString());
+                    XmlNode isKillProcessContent = xml.CreateTextNode(this.checkedListBox1.GetItemChecked(2).ToString());
                     isKillProcess.AppendChild(isKillProcessContent);
 
                     XmlElement isMouse_Event = xml.CreateElement("isMouse_Event");
                     ConfigNode.AppendChild(isMouse_Event);
-                    XmlNode isMouse_EventContent = xml.CreateTextNode(this.checkedListBox1.GetItemChecked(2).ToString());
+                    XmlNode isMouse_EventContent = xml.CreateTextNode(this.checkedListBox1.GetItemChecked(1).ToString());
                     isMouse_Event.AppendChild(isMouse_EventContent);
 
                     //自动枚举设置
@@ -1265,13 +1265,13 @@ namespace 弹窗防火墙
                     case "isKillProcess":
                         if ((string)config.FirstChild.InnerText == true.ToString())
                         {
-                            this.checkedListBox1.SetItemChecked(1, true);
+                            this.checkedListBox1.SetItemChecked(2, true);
                         }
                         break;
                     case "isMouse_Event":
                         if ((string)config.FirstChild.InnerText == true.ToString())
                         {
-                            this.checkedListBox1.SetItemChecked(2, true);
+                            this.checkedListBox1.SetItemChecked(1, true);
                         }
                         break;
                     case "isEnumWindowsAfterProcessStart":
