@@ -4,7 +4,7 @@
  * the destination window as registered messages, the names that GlobalHooks.cs registers:
  * - CBT: windows created, mapped (activated) and destroyed at the top level; wParam = window.
  * - MouseLL: pointer moves and left button releases; wParam, lParam = screen position.
- * Start again with another destination points a running hook at it.
+ * StartHook again with another destination points a running hook at it.
  */
 #include <poll.h>
 #include <pthread.h>
@@ -16,12 +16,12 @@ struct hook
 	pthread_t thread;
 	volatile int running;
 	volatile HWND destination;
+	void *(*watch)(void *);
 };
 
-static struct hook cbt, mouse;
 static pthread_mutex_t hooks_lock = PTHREAD_MUTEX_INITIALIZER;
 
-static BOOL start(struct hook *hook, HWND destination, void *(*watch)(void *))
+static BOOL start(struct hook *hook, HWND destination)
 {
 	pthread_mutex_lock(&hooks_lock);
 	stub_display(); /* installs the error handler before the threads connect */
@@ -29,7 +29,7 @@ static BOOL start(struct hook *hook, HWND destination, void *(*watch)(void *))
 	if (!hook->running)
 	{
 		hook->running = 1;
-		if (pthread_create(&hook->thread, NULL, watch, hook) != 0)
+		if (pthread_create(&hook->thread, NULL, hook->watch, hook) != 0)
 			hook->running = 0;
 	}
 	pthread_mutex_unlock(&hooks_lock);
@@ -112,22 +112,15 @@ static void *follow_pointer(void *argument)
 	return NULL;
 }
 
-BOOL StartCbtHook(HWND destination)
+/* The hooks by kind: 0 is CBT, 1 is MouseLL. */
+static struct hook hooks[] = { { .watch = watch_windows }, { .watch = follow_pointer } };
+
+BOOL StartHook(int kind, HWND destination)
 {
-	return start(&cbt, destination, watch_windows);
+	return start(&hooks[kind], destination);
 }
 
-void StopCbtHook(void)
+void StopHook(int kind)
 {
-	stop(&cbt);
-}
-
-BOOL StartMouseLLHook(HWND destination)
-{
-	return start(&mouse, destination, follow_pointer);
-}
-
-void StopMouseLLHook(void)
-{
-	stop(&mouse);
+	stop(&hooks[kind]);
 }

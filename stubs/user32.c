@@ -49,20 +49,25 @@ UINT stub_register_message(Display *display, const char *name)
 	return 0xC000 + (UINT)XInternAtom(display, name, False);
 }
 
-void stub_post(Display *display, HWND hwnd, UINT msg, long wParam, long lParam)
+static void send_client_message(Display *display, HWND hwnd, Atom type, long l0, long l1, long l2, long l3)
 {
 	XEvent event;
 	memset(&event, 0, sizeof event);
 	event.xclient.type = ClientMessage;
 	event.xclient.window = hwnd;
-	event.xclient.message_type = XInternAtom(display, "_SWF_PostMessageAtom", False);
+	event.xclient.message_type = type;
 	event.xclient.format = 32;
-	event.xclient.data.l[0] = (long)hwnd;
-	event.xclient.data.l[1] = msg;
-	event.xclient.data.l[2] = wParam;
-	event.xclient.data.l[3] = lParam;
+	event.xclient.data.l[0] = l0;
+	event.xclient.data.l[1] = l1;
+	event.xclient.data.l[2] = l2;
+	event.xclient.data.l[3] = l3;
 	XSendEvent(display, hwnd, False, NoEventMask, &event);
 	XFlush(display);
+}
+
+void stub_post(Display *display, HWND hwnd, UINT msg, long wParam, long lParam)
+{
+	send_client_message(display, hwnd, XInternAtom(display, "_SWF_PostMessageAtom", False), (long)hwnd, msg, wParam, lParam);
 }
 
 UINT RegisterWindowMessage(const char *name)
@@ -295,22 +300,11 @@ void mouse_event(UINT flags, int dx, int dy, UINT data, intptr_t extraInfo)
 BOOL PostMessage(HWND hwnd, UINT msg, UINT wParam, UINT lParam)
 {
 	Display *display = stub_display();
-	XEvent event;
 	if (msg != WM_CLOSE)
-	{
 		stub_post(display, hwnd, msg, wParam, lParam);
-		return TRUE;
-	}
-	/* WM_CLOSE is the ICCCM request to close a window. */
-	memset(&event, 0, sizeof event);
-	event.xclient.type = ClientMessage;
-	event.xclient.window = hwnd;
-	event.xclient.message_type = XInternAtom(display, "WM_PROTOCOLS", False);
-	event.xclient.format = 32;
-	event.xclient.data.l[0] = XInternAtom(display, "WM_DELETE_WINDOW", False);
-	event.xclient.data.l[1] = CurrentTime;
-	XSendEvent(display, hwnd, False, NoEventMask, &event);
-	XFlush(display);
+	else /* WM_CLOSE is the ICCCM request to close a window. */
+		send_client_message(display, hwnd, XInternAtom(display, "WM_PROTOCOLS", False),
+			XInternAtom(display, "WM_DELETE_WINDOW", False), CurrentTime, 0, 0);
 	return TRUE;
 }
 

@@ -45,30 +45,22 @@ namespace 弹窗防火墙
 		[DllImport("user32.dll")]
 		private static extern int RegisterWindowMessage(string lpString);
 
+		/// <summary>The native hooks: CBT is 0, MouseLL is 1.</summary>
 		[DllImport("GlobalHooks.dll")]
-		private static extern bool StartCbtHook(IntPtr Destination);
+		private static extern bool StartHook(int Kind, IntPtr Destination);
 		[DllImport("GlobalHooks.dll")]
-		private static extern void StopCbtHook();
-		[DllImport("GlobalHooks.dll")]
-		private static extern bool StartMouseLLHook(IntPtr Destination);
-		[DllImport("GlobalHooks.dll")]
-		private static extern void StopMouseLLHook();
+		private static extern void StopHook(int Kind);
 
-		public class CBTHook
+		public class Hook
 		{
-			public event WindowEventHandler Activate;
-			public event WindowEventHandler CreateWindow;
-			public event WindowEventHandler DestroyWindow;
-
 			private GlobalHooks _Hooks;
-			private int _MsgActivate = RegisterWindowMessage("GLOBALHOOKS_CBT_ACTIVATE");
-			private int _MsgCreateWindow = RegisterWindowMessage("GLOBALHOOKS_CBT_CREATEWINDOW");
-			private int _MsgDestroyWindow = RegisterWindowMessage("GLOBALHOOKS_CBT_DESTROYWINDOW");
+			private int _Kind;
 			internal bool Running;
 
-			internal CBTHook(GlobalHooks Hooks)
+			internal Hook(GlobalHooks Hooks, int Kind)
 			{
 				_Hooks = Hooks;
+				_Kind = Kind;
 			}
 
 			/// <summary>
@@ -76,13 +68,28 @@ namespace 弹窗防火墙
 			/// </summary>
 			public void Start()
 			{
-				Running = StartCbtHook(_Hooks._Window.Handle);
+				Running = StartHook(_Kind, _Hooks._Window.Handle);
 			}
 
 			public void Stop()
 			{
-				StopCbtHook();
+				StopHook(_Kind);
 				Running = false;
+			}
+		}
+
+		public class CBTHook : Hook
+		{
+			public event WindowEventHandler Activate;
+			public event WindowEventHandler CreateWindow;
+			public event WindowEventHandler DestroyWindow;
+
+			private int _MsgActivate = RegisterWindowMessage("GLOBALHOOKS_CBT_ACTIVATE");
+			private int _MsgCreateWindow = RegisterWindowMessage("GLOBALHOOKS_CBT_CREATEWINDOW");
+			private int _MsgDestroyWindow = RegisterWindowMessage("GLOBALHOOKS_CBT_DESTROYWINDOW");
+
+			internal CBTHook(GlobalHooks Hooks) : base(Hooks, 0)
+			{
 			}
 
 			internal void ProcessWindowMessage(ref Message m)
@@ -97,33 +104,16 @@ namespace 弹窗防火墙
 			}
 		}
 
-		public class MouseLLHook
+		public class MouseLLHook : Hook
 		{
 			public event MouseEventHandler MouseMove;
 			public event MouseEventHandler MouseUp;
 
-			private GlobalHooks _Hooks;
 			private int _MsgMouseMove = RegisterWindowMessage("GLOBALHOOKS_MOUSELL_MOUSEMOVE");
 			private int _MsgMouseUp = RegisterWindowMessage("GLOBALHOOKS_MOUSELL_LBUTTONUP");
-			internal bool Running;
 
-			internal MouseLLHook(GlobalHooks Hooks)
+			internal MouseLLHook(GlobalHooks Hooks) : base(Hooks, 1)
 			{
-				_Hooks = Hooks;
-			}
-
-			/// <summary>
-			/// Starts the hook, or points a running one at the form's current window.
-			/// </summary>
-			public void Start()
-			{
-				Running = StartMouseLLHook(_Hooks._Window.Handle);
-			}
-
-			public void Stop()
-			{
-				StopMouseLLHook();
-				Running = false;
 			}
 
 			internal void ProcessWindowMessage(ref Message m)
