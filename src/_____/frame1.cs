@@ -78,8 +78,8 @@ namespace 弹窗防火墙
 		{
 			InitializeComponent();
 
-			// The hooks post to this form's window, whichever it is when Windows Forms recreates
-			// it. Hook notifications arrive as messages to it and are forwarded by WndProc, so the
+			// The hooks post to this form's window and follow it when Windows Forms recreates it.
+			// Hook notifications arrive as messages to it and are forwarded by WndProc, so the
 			// hooks must be built before any event is attached or started.
 			_GlobalHooks = new GlobalHooks(this);
 
