@@ -45,8 +45,7 @@ namespace 弹窗防火墙.Tests
 		/// <summary>What Main does: builds frame1 and shows it.</summary>
 		protected frame1 Open()
 		{
-			if (Form == null)
-				Form = new frame1();
+			Form = new frame1();
 			Form.Show();
 			Pump(() => Form.Visible, 2000);
 			return Form;

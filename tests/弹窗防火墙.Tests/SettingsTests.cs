@@ -30,7 +30,6 @@ namespace 弹窗防火墙.Tests
 			Assert.Contains("<isKillProcess>False</isKillProcess>", File.ReadAllText("config.xml"));
 			Assert.Contains("<isMouse_Event>True</isMouse_Event>", File.ReadAllText("config.xml"));
 
-			Form = null;
 			Open();
 			Assert.Equal(new[] { "saved-title|saved-class", "|saved-class" }, Rows());
 			Assert.Equal(new[] { 1 }, CheckedMethods());

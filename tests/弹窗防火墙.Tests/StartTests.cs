@@ -35,7 +35,6 @@ namespace 弹窗防火墙.Tests
 
 				// A changed value is reported and written back, and the box is left unchecked.
 				SetAutostart("\"/elsewhere/弹窗防火墙.lnk\"");
-				Form = null;
 				Assert.Contains("开机自启动设置出错", MessagesOf(() => Form = new frame1()).Single());
 				Assert.False(Find<CheckBox>("checkBoxAutoStart").Checked);
 				Assert.Equal(value, Registry.LocalMachine.OpenSubKey(RunKey).GetValue("tanchuangfirewall"));
