@@ -2,7 +2,8 @@
  * Stand-in for the native half of GlobalHooks (a Windows hook DLL) on X11 (see stub.h). Each
  * hook is a thread with its own connection that watches the X server and posts what it sees to
  * the destination window as registered messages, the names that GlobalHooks.cs registers:
- * - CBT: windows created, mapped (activated) and destroyed at the top level; wParam = window.
+ * - CBT: windows created, mapped (activated) and destroyed at the top level; wParam = window (for
+ *   a mapped window, the application window that it stands for).
  * - MouseLL: pointer moves and left button releases; wParam, lParam = screen position.
  * StartHook again with another destination points a running hook at it.
  */
@@ -71,7 +72,7 @@ static void *watch_windows(void *argument)
 			if (event.type == CreateNotify)
 				stub_post(display, hook->destination, create, event.xcreatewindow.window, 0);
 			else if (event.type == MapNotify)
-				stub_post(display, hook->destination, activate, event.xmap.window, 0);
+				stub_post(display, hook->destination, activate, stub_application_window(display, event.xmap.window), 0);
 			else if (event.type == DestroyNotify)
 				stub_post(display, hook->destination, destroy, event.xdestroywindow.window, 0);
 		}

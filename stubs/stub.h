@@ -25,6 +25,11 @@ Display *stub_display(void);
 /* A registered message's id: 0xC000 plus the name's atom, the same on every connection. */
 UINT stub_register_message(Display *display, const char *name);
 
+/* The application window that a top-level window (a child of the root) stands for: itself when it
+ * has WM_STATE, else the first window below it with WM_STATE (the client that a reparenting window
+ * manager framed), else itself. */
+HWND stub_application_window(Display *display, HWND hwnd);
+
 /* Posts a message to a Windows Forms window (Mono's _SWF_PostMessageAtom client message). */
 void stub_post(Display *display, HWND hwnd, UINT msg, long wParam, long lParam);
 

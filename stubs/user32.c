@@ -1,6 +1,7 @@
 /*
  * Stand-in for Windows' user32.dll on X11 (see stub.h): the functions that 弹窗防火墙 calls,
- * working on the X server's windows. Top-level windows are the children of the root window.
+ * working on the X server's windows. Top-level windows are the children of the root window, or
+ * under a reparenting window manager the application windows that its frames hold.
  */
 #include <pthread.h>
 #include <string.h>
@@ -111,13 +112,41 @@ static Window *children_top_first(Display *display, HWND hwnd, unsigned int *cou
 	return children;
 }
 
+/* The first window at or below hwnd that has the property, 0 for none. */
+static HWND find_with_property(Display *display, HWND hwnd, Atom property)
+{
+	Atom type = None;
+	int format;
+	unsigned long items, after;
+	unsigned char *value = NULL;
+	unsigned int count, i;
+	Window *windows;
+	HWND found = 0;
+	if (XGetWindowProperty(display, hwnd, property, 0, 0, False, AnyPropertyType, &type, &format, &items, &after, &value) == Success && value)
+		XFree(value);
+	if (type != None)
+		return hwnd;
+	windows = children_top_first(display, hwnd, &count);
+	for (i = 0; !found && i < count; i++)
+		found = find_with_property(display, windows[i], property);
+	if (windows)
+		XFree(windows);
+	return found;
+}
+
+HWND stub_application_window(Display *display, HWND hwnd)
+{
+	HWND found = find_with_property(display, hwnd, XInternAtom(display, "WM_STATE", False));
+	return found ? found : hwnd;
+}
+
 BOOL EnumWindows(WNDENUMPROC callback, int lParam)
 {
 	Display *display = stub_display();
 	unsigned int count, i;
 	Window *windows = children_top_first(display, DefaultRootWindow(display), &count);
 	for (i = 0; i < count; i++)
-		if (!callback(windows[i], lParam))
+		if (!callback(stub_application_window(display, windows[i]), lParam))
 			break;
 	if (windows)
 		XFree(windows);
@@ -252,7 +281,7 @@ HWND WindowFromPoint(POINT point)
 		if (IsWindowVisible(windows[i]) && GetWindowRect(windows[i], &rect)
 				&& point.x >= rect.left && point.x < rect.right && point.y >= rect.top && point.y < rect.bottom)
 		{
-			found = windows[i];
+			found = stub_application_window(display, windows[i]);
 			break;
 		}
 	}
