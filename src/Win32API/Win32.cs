@@ -81,6 +81,9 @@ namespace Win32API
         [DllImport("shell32.dll", SetLastError = true)]
         public static extern IntPtr ExtractIconEx(string fileName, int index, ref IntPtr hIconLarge, ref IntPtr hIconSmall, uint nIcons);
 
+        [DllImport("user32.dll")]
+        public static extern bool DestroyIcon(IntPtr hIcon);
+
         /// <summary>
         /// Posts the message to the window's queue and returns at once, without waiting for it to
         /// be handled.
@@ -546,14 +549,17 @@ namespace Win32API
             Icon icon = null;
             try
             {
-                // Icon.FromHandle wraps the native handle without taking ownership of it.
-                icon = Icon.FromHandle(SmallIconHandle);
+                // Icon.FromHandle wraps the native handle without taking ownership of it, so the
+                // icon returned is a copy that owns its own handle.
+                icon = (Icon)Icon.FromHandle(SmallIconHandle).Clone();
 
             }
             catch (Exception ex)
             {
                 Console.Out.WriteLine(ex.Message);
             }
+            DestroyIcon(LargeIconHandle);
+            DestroyIcon(SmallIconHandle);
 
             // Callers must handle a null result.
             return icon;

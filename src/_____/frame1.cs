@@ -24,6 +24,7 @@ namespace 弹窗防火墙
 		private System.ComponentModel.Container components = null;
 		GlobalHooks _GlobalHooks;
 		private bool boolGetForm;
+		private Cursor cursorShiZi;
 		private IntPtr hwndOld;
 		private Button btnAddWindowToBlockList;
 		private Label label1;
@@ -118,7 +119,7 @@ namespace 弹窗防火墙
                         MessageBox.Show("开机自启动设置出错，请在本程序目录新建一个指向本程序的快捷方式，快捷方式文件名为“弹窗防火墙”，开机自启动是靠这个来实现的。");
                         
                         // Writing under LocalMachine needs administrator rights; without them
-                        // CreateSubKey throws.
+                        // setRegeditItem returns false and the value stays as it was.
                         setRegeditItem("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run\\", "tanchuangfirewall", strValue);
                         this.checkBoxAutoStart.Checked = false;
                     }
@@ -939,8 +940,8 @@ namespace 弹窗防火墙
                                 //如果成功，则强制杀死对应的进程
                                 if (hProcess.ToInt32() != 0)
                                 {
-                                    if (Win32.TerminateProcess(hProcess, 1))//这个是具体干正
-                                        Win32.CloseHandle(hProcess);
+                                    Win32.TerminateProcess(hProcess, 1);//这个是具体干正
+                                    Win32.CloseHandle(hProcess);
                                 }
                             }
                         }
@@ -985,7 +986,7 @@ namespace 弹窗防火墙
                 }
            public void postWmCloseMessage(IntPtr handle)
            {
-               Win32.PostMessage(this.Handle, Win32.WM_CLOSE, 0, 0);
+               Win32.PostMessage(handle, Win32.WM_CLOSE, 0, 0);
            }
             private void _GlobalHooks_CbtDestroyWindow(IntPtr Handle)
             {
@@ -1040,7 +1041,10 @@ namespace 弹窗防火墙
         private void picShiZi_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
         {
             boolGetForm = true;
-            this.Cursor = new Cursor("CursorShiZi.cur");
+            // The cross cursor is loaded at the first press and kept for the later ones.
+            if (cursorShiZi == null)
+                cursorShiZi = new Cursor("CursorShiZi.cur");
+            this.Cursor = cursorShiZi;
         }
         private void picShiZi_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
         {
@@ -1064,6 +1068,7 @@ namespace 弹窗防火墙
             g.DrawEllipse(p, x - 15, y - 15, 29, 29);//整个圆形
             g.DrawLine(p, x, y - 15, x, y + 15);
             g.DrawLine(p, x - 15, y, x + 15, y);
+            p.Dispose();
         }
         private void Highlight(IntPtr hWnd)
         {
@@ -1437,7 +1442,15 @@ namespace 弹窗防火墙
         {
 
             Microsoft.Win32.RegistryKey kLocalMachine = Microsoft.Win32.Registry.LocalMachine;
-            Microsoft.Win32.RegistryKey rkRun = kLocalMachine.CreateSubKey(key, Microsoft.Win32.RegistryKeyPermissionCheck.Default);
+            Microsoft.Win32.RegistryKey rkRun;
+            try
+            {
+                rkRun = kLocalMachine.CreateSubKey(key, Microsoft.Win32.RegistryKeyPermissionCheck.Default);
+            }
+            catch (UnauthorizedAccessException)
+            {
+                return false;
+            }
             rkRun.SetValue(valueName, valuevalue);
             rkRun.Close();
             kLocalMachine.Close();
