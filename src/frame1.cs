@@ -908,7 +908,7 @@ namespace 弹窗防火墙
                     // A window matches an entry when both title and class equal it, or when the
                     // entry leaves one field empty and the other field equals the window's. An
                     // entry with both fields empty would match every untitled window, which is why
-                    // addBlcokList refuses one.
+                    // addBlockList refuses one.
                     if (lvItem.SubItems["WindowTitle"].Text == wndTitle && lvItem.SubItems["WindowClassName"].Text == wndClass ||
                     (lvItem.SubItems["WindowTitle"].Text == wndTitle && lvItem.SubItems["WindowClassName"].Text == "") ||
                     (lvItem.SubItems["WindowTitle"].Text == "" && lvItem.SubItems["WindowClassName"].Text == wndClass))//这样可以做到类名或者是标题相同，就可以干掉窗体
@@ -1098,9 +1098,9 @@ namespace 弹窗防火墙
 
         private void btnAddBlockList_Click(object sender, EventArgs e)
         {
-            addBlcokList(txtWindowTitle.Text, txtWindowClassName.Text);
+            addBlockList(txtWindowTitle.Text, txtWindowClassName.Text);
         }
-        private void addBlcokList(string strWindowTitle, string strWindowClassName)
+        private void addBlockList(string strWindowTitle, string strWindowClassName)
         {
             // Both fields empty would make an entry that matches every untitled window.
             if (strWindowClassName == "" && strWindowTitle == "")
@@ -1353,12 +1353,12 @@ namespace 弹窗防火墙
 
         private void button1_Click(object sender, EventArgs e)
         {
-            addBlcokList("", txtWindowClassName.Text);
+            addBlockList("", txtWindowClassName.Text);
         }
 
         private void button3_Click(object sender, EventArgs e)
         {
-            addBlcokList(txtWindowTitle.Text, "");
+            addBlockList(txtWindowTitle.Text, "");
         }
 
         private void btnStartEnumWindows_Click(object sender, EventArgs e)
