@@ -463,7 +463,7 @@ namespace 弹窗防火墙
             this.btnAbout.TabIndex = 37;
             this.btnAbout.Text = "关于";
             this.btnAbout.UseVisualStyleBackColor = true;
-            this.btnAbout.Click += new System.EventHandler(this.button2_Click);
+            this.btnAbout.Click += new System.EventHandler(this.btnAbout_Click);
             // 
             // btnAdvertisement
             // 
@@ -802,8 +802,8 @@ namespace 弹窗防火墙
             this.MaximizeBox = false;
             this.Name = "frame1";
             this.Text = "弹窗防火墙";
-            this.Load += new System.EventHandler(this.Form1_Load);
-            this.Resize += new System.EventHandler(this.Form1_Resize);
+            this.Load += new System.EventHandler(this.frame1_Load);
+            this.Resize += new System.EventHandler(this.frame1_Resize);
             ((System.ComponentModel.ISupportInitialize)(this.picShiZi)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.picWndIcon)).EndInit();
             this.contextMenuStrip1.ResumeLayout(false);
@@ -1384,7 +1384,7 @@ namespace 弹窗防火墙
             return true;
         }
 
-        private void button2_Click(object sender, EventArgs e)
+        private void btnAbout_Click(object sender, EventArgs e)
         {
             AboutBox1 aboutBox1 = new AboutBox1();
             aboutBox1.ShowDialog();
@@ -1416,7 +1416,7 @@ namespace 弹窗防火墙
             this.Activate();
         }
 
-        private void Form1_Resize(object sender, EventArgs e)
+        private void frame1_Resize(object sender, EventArgs e)
         {
             // Hides the form only when it is minimized and the taskbar option is on, which leaves
             // only the tray icon.
@@ -1426,7 +1426,7 @@ namespace 弹窗防火墙
             }
         }
 
-        private void Form1_Load(object sender, EventArgs e)
+        private void frame1_Load(object sender, EventArgs e)
         {
 
         }
