@@ -583,7 +583,7 @@ namespace Win32API
 
         #region 遍历窗口
         [DllImport("user32")]
-        public static extern int EnumWindows(CallBack x, int y);
+        public static extern int EnumWindows(CallBack lpEnumFunc, int lParam);
         [DllImport("user32.dll")]
         public static extern int EnumChildWindows(IntPtr hWndParent, CallBack lpfn, int lParam);
         #endregion
