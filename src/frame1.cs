@@ -930,7 +930,7 @@ namespace 弹窗防火墙
                             IntPtr hProcess = IntPtr.Zero;
 
                             //获得进程ID，并判断窗口是否成功获得进程ID
-                            uint temp = Win32.GetWindowThreadProcessId(Handle, ref pid);
+                            Win32.GetWindowThreadProcessId(Handle, ref pid);
                             // A process id of 0 means none was found for this window.
                             if (pid != 0)
                             {
@@ -1036,7 +1036,7 @@ namespace 弹窗防火墙
         {
             Win32.InvalidateRect(hwnd, IntPtr.Zero, true);
             Win32.UpdateWindow(hwnd);
-            Win32.RedrawWindow(hwnd, IntPtr.Zero, IntPtr.Zero, (uint)1409);
+            Win32.RedrawWindow(hwnd, IntPtr.Zero, IntPtr.Zero, 1409);
         }
         private void picShiZi_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
         {
@@ -1241,12 +1241,12 @@ namespace 弹窗防火墙
             //取得根节点下的所有子节点
             foreach (XmlElement config in xml.FirstChild.ChildNodes)//取出「Config」下的各项设置
             {
-                switch ((string)config.Name)
+                switch (config.Name)
                 {
                     case "MinAfterStart":
                         // Compares against the text that bool.ToString writes, so only "True"
                         // counts.
-                        if ((string)config.FirstChild.InnerText == true.ToString())
+                        if (config.FirstChild.InnerText == true.ToString())
                         {
                             this.checkBoxMinAfterStart.Checked = true;
                             // When NotTaskBar is also checked, this minimize raises Resize, which
@@ -1255,32 +1255,32 @@ namespace 弹窗防火墙
                         }
                         break;
                     case "NotTaskBar":
-                        if ((string)config.FirstChild.InnerText == true.ToString())
+                        if (config.FirstChild.InnerText == true.ToString())
                         {
                             this.checkBoxNotTaskBar.Checked = true;
                             this.ShowInTaskbar = false;
                         }
                         break;
                     case "isSendWMClose":
-                        if ((string)config.FirstChild.InnerText == true.ToString())
+                        if (config.FirstChild.InnerText == true.ToString())
                         {
                             this.checkedListBox1.SetItemChecked(0, true);
                         }
                         break;
                     case "isKillProcess":
-                        if ((string)config.FirstChild.InnerText == true.ToString())
+                        if (config.FirstChild.InnerText == true.ToString())
                         {
                             this.checkedListBox1.SetItemChecked(2, true);
                         }
                         break;
                     case "isMouse_Event":
-                        if ((string)config.FirstChild.InnerText == true.ToString())
+                        if (config.FirstChild.InnerText == true.ToString())
                         {
                             this.checkedListBox1.SetItemChecked(1, true);
                         }
                         break;
                     case "isEnumWindowsAfterProcessStart":
-                        if ((string)config.FirstChild.InnerText == true.ToString())
+                        if (config.FirstChild.InnerText == true.ToString())
                         {
                             this.chkEnumWindowsAfterProcessStart.Checked = true;
                             this.tmrEnumWindows.Start();
@@ -1288,7 +1288,7 @@ namespace 弹窗防火墙
                         }
                         break;
                     case "isHookAfterProcessStart":
-                        if ((string)config.FirstChild.InnerText == true.ToString())
+                        if (config.FirstChild.InnerText == true.ToString())
                         {
                             this.chkHookAfterProcessStart.Checked = true;
                             this._GlobalHooks.CBT.Start();
@@ -1297,7 +1297,7 @@ namespace 弹窗防火墙
                     case "EnumWindowsSpeed":
                         // Setting Text raises TextChanged, which updates the timer interval even
                         // if the timer was already started above.
-                        this.txtEnumWindowSpeed.Text = (string)config.InnerText;
+                        this.txtEnumWindowSpeed.Text = config.InnerText;
                         break;
                 }
             }  
